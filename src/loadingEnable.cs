@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Hides this object two seconds after it first starts; a later re-enable does not hide it again.
+/// </summary>
+public class loadingEnable : MonoBehaviour {
+    private void Start() {
+        Invoke("dispear", 2);
+    }
+    void dispear() {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Hides its object two seconds after it starts.
+/// </summary>
+public class splash : MonoBehaviour {
+
+	// Use this for initialization
+
+	void Start () {
+
+        Invoke("dispear",2f);
+
+	}
+
+    void dispear()
+
+    {
+
+        gameObject.SetActive(false);
+
+    }
+
+	// Update is called once per frame
+
+	void Update () {
+
+		
+
+	}
+
+}

@@ -6,11 +6,8 @@ using System.Text.RegularExpressions;
 public class AndroidMainfestScript : MonoBehaviour
 {
 
-    /// <summary>
-    /// Paths use backslashes, so they resolve only on Windows.
-    /// </summary>
-    string fpath = Environment.CurrentDirectory + "\\Assets\\Plugins\\Android\\AndroidManifest.xml";
-    string fpath1 = Environment.CurrentDirectory + "\\ProjectSettings\\ProjectSettings.asset";
+    string fpath = Path.Combine(Environment.CurrentDirectory, "Assets", "Plugins", "Android", "AndroidManifest.xml");
+    string fpath1 = Path.Combine(Environment.CurrentDirectory, "ProjectSettings", "ProjectSettings.asset");
     public string companeName = "aaaaaaaaaaa";
     public string productName = "aaaaaaaaaaa";
     public string packageName = "aaaaaaaaaaa";

@@ -73,12 +73,7 @@ public class MenuManager : MonoBehaviour
 
 
     {
-        // The coin text is filled here only while the privacy policy has not been agreed to.
-        if (PlayerPrefs.GetInt("privacypolicy",0)==0)
-        {
-            Coinstext.text = "" + PlayerPrefs.GetInt("Coins");
-
-        }
+        Coinstext.text = "" + PlayerPrefs.GetInt("Coins");
         Killstext.text = "" + PlayerPrefs.GetInt("TotalKills");
 
         Gunindex = PlayerPrefs.GetInt("weapon", 0);

@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public void CallStatic(string methodName, params object[] args)
         {
-            Console.WriteLine("[activity] " + methodName + " " + string.Join(" ", args));
+            Console.WriteLine(("[activity] " + methodName + " " + string.Join(" ", args)).TrimEnd());
             if (methodName == "showVideo")
             {
                 string result = Environment.GetEnvironmentVariable("AD_VIDEO") == "fail" ? "onVideoFailed" : "onVideoComplete";

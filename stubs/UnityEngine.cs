@@ -168,8 +168,6 @@ namespace UnityEngine
         internal static bool loading;
         internal static int pendingLoad = -1;
         public static bool quit;
-        /// <summary>Exceptions printed so far, as Unity's console shows them.</summary>
-        public static int Errors;
 
         public static void PressKey(KeyCode key) => keys.Add(key);
         public static void ReleaseButton(string name) => buttons.Add(name);
@@ -180,7 +178,7 @@ namespace UnityEngine
         public static void Reset()
         {
             roots.Clear(); dying.Clear(); all.Clear(); invokes.Clear(); nextFrame.Clear(); keys.Clear(); buttons.Clear();
-            pendingLoad = -1; quit = false; Errors = 0;
+            pendingLoad = -1; quit = false;
             Time.timeScale = 1;
             PlayerPrefs.DeleteAll();
         }
@@ -275,14 +273,13 @@ namespace UnityEngine
             if (m != null) Safely(() => m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }));
         }
 
-        /// <summary>Runs game code; an exception is printed and counted, and the frame goes on.</summary>
+        /// <summary>Runs game code; an exception is printed, and the frame goes on.</summary>
         public static void Safely(Action a)
         {
             try { a?.Invoke(); }
             catch (Exception e)
             {
                 if (e is TargetInvocationException t) e = t.InnerException;
-                Errors++;
                 Console.WriteLine(e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
             }
         }

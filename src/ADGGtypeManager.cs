@@ -99,6 +99,7 @@ public class ADGGtypeManager : MonoBehaviour
     {
         if (ggtype == 0)
         {
+            adc.onVideoComplete(index);
             return;
 
         }

@@ -25,9 +25,9 @@ public class ADManager : MonoBehaviour
     GameObject logoimg;
     void Awake()
     {
-        // A second copy keeps running but does not replace the first instance.
         if (_instance != null)
         {
+            Destroy(gameObject);
             return;
         }
         _instance = this;

@@ -103,13 +103,9 @@ public class AndroidMainfestScript : MonoBehaviour
                     string[] sArray = Regex.Split(lines[i], fgf, RegexOptions.IgnoreCase);
                     if (sArray[0].Equals("    Android"))
                     {
+                        // Only the entry under applicationIdentifier is the package name; other
+                        // per-platform Android entries keep their value.
                         if (last.Contains("applicationIdentifier"))
-                        {
-                            // Both branches do the same replacement, so the previous line has no
-                            // effect on the result.
-                            lines[i] = lines[i].Replace(sArray[1], rpconent);
-                        }
-                        else
                         {
                             lines[i] = lines[i].Replace(sArray[1], rpconent);
                         }

@@ -86,13 +86,12 @@ public class GameController : MonoBehaviour
 
         int randomnovalue = UnityEngine.Random.Range(0, Environments.Length);
 
-        // Re-rolls until the environment differs from last battle's; with only one environment
-        // this loop never ends.
+        // Re-rolls until the environment differs from last battle's; a single environment is kept.
         if (randomnovalue == PlayerPrefs.GetInt("PreviousEnvironment", 0))
 
         {
 
-            while (randomnovalue == PlayerPrefs.GetInt("PreviousEnvironment", 0))
+            while (randomnovalue == PlayerPrefs.GetInt("PreviousEnvironment", 0) && Environments.Length > 1)
 
             {
 

@@ -33,13 +33,14 @@ public class LanguageManager : MonoBehaviour
 		for(int zz=0;zz<pathList.Length;zz++)
 		{
 		    UnityEngine.Object[] loaded=Resources.LoadAll(pathList[zz], typeof(Sprite));
-            spriteArr=new Sprite[loaded.Length];
+            int start=zz==0?0:spriteArr.Length;
+            Array.Resize(ref spriteArr,start+loaded.Length);
             for(int i=0;i<loaded.Length;i++)
             {
-                spriteArr[i]=(Sprite)loaded[i];
+                spriteArr[start+i]=(Sprite)loaded[i];
 
-                string strkey=spriteArr[i].name+"_"+spriteArr[i].textureRect.width+"_"+spriteArr[i].textureRect.height;
-                ht.Add(strkey,spriteArr[i]);
+                string strkey=spriteArr[start+i].name+"_"+spriteArr[start+i].textureRect.width+"_"+spriteArr[start+i].textureRect.height;
+                ht.Add(strkey,spriteArr[start+i]);
             }
 		    
 		}
@@ -141,7 +142,7 @@ public class LanguageManager : MonoBehaviour
 	    int ty=1;
 		if(changeType==2)
 		{
-			ty=0;
+			ty=2;
 		}
 		
 	    if(getLanguageType()==ty)

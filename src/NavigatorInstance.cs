@@ -54,7 +54,7 @@ public class NavigatorInstance : MonoBehaviour {
 
             //Vector will contain the direction of the enemy.
 
-            return (Navigator.velocity - Owner.transform.position).normalized;     
+            return Navigator.velocity.normalized;     
 
         }
 

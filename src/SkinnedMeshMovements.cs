@@ -21,7 +21,7 @@ public class SkinnedMeshMovements : MonoBehaviour
         distance.y = 0;
         transform.rotation = Quaternion.LookRotation(distance);
         rigidBody.velocity = distance;
-        if (distance.magnitude < 1)
+        if ((waypoints[index].position - transform.position).magnitude < 1)
             NewDestination();
     }
 

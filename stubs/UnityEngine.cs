@@ -183,7 +183,8 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
         }
 
-        /// <summary>Builds the scene of the build index; its objects wake once all are in place.</summary>
+        /// <summary>Builds the scene of the build index; its objects wake once all are in place, and
+        /// those destroyed while waking never start.</summary>
         public static void Load(int index)
         {
             Application.loadedLevel = index;
@@ -193,6 +194,7 @@ namespace UnityEngine
             finally { loading = false; }
             foreach (GameObject g in roots.Skip(first).ToArray())
                 if (g.self) Activate(g, true);
+            Bury();
         }
 
         public static void Step(float seconds)
@@ -212,9 +214,7 @@ namespace UnityEngine
                     if ((l.t -= Time.deltaTime) <= 0 && invokes.Remove(l)) Call(l.b, l.m);
             keys.Clear();
             buttons.Clear();
-            GameObject[] gone = dying.ToArray();
-            dying.Clear();
-            foreach (GameObject g in gone) Kill(g);
+            Bury();
             if (pendingLoad >= 0)
             {
                 int index = pendingLoad;
@@ -224,6 +224,13 @@ namespace UnityEngine
                 Load(index);
             }
             all.RemoveAll(c => c.destroyed);
+        }
+
+        static void Bury()
+        {
+            GameObject[] gone = dying.ToArray();
+            dying.Clear();
+            foreach (GameObject g in gone) Kill(g);
         }
 
         static void Kill(GameObject g)

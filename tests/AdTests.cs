@@ -24,6 +24,10 @@ public class AdTests : Play
         Assert.True(Find("Image").activeSelf);
         Do("wait 2.5");
         Assert.False(Find("Image").activeSelf);
+        Application.LoadLevel(0);
+        Do("wait 0.1");
+        Assert.Single(Engine.Objects(), g => g.GetComponent<ADManager>() != null);
+        Assert.DoesNotContain("Exception", Output);
     }
 
     [Fact]
@@ -63,6 +67,9 @@ public class AdTests : Play
         ADManager._instance.showVideo(() => granted = true);
         Do("wait 16");
         Assert.True(granted);
+        var callback = new Callback();
+        ADGGtypeManager._instance.showVideo(callback, 3);
+        Assert.Equal("complete3 ", callback.log);
         Assert.Equal(0, Count("[activity] show"));
         Assert.False(Find("Video500").activeSelf);
     }

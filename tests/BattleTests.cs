@@ -36,6 +36,11 @@ public class BattleTests : Play
         Assert.Equal(0, Engine.Objects().Count(g => g.name == "Enemy(Clone)"));
         Do("wait 0.2");
         Assert.Equal(5, Engine.Objects().Count(g => g.name == "Enemy(Clone)"));
+        Application.LoadLevel(1);
+        Do("wait 0.02");
+        Find("GameController").GetComponent<GameController>().Environments = new[] { Find("Environment0") };
+        Do("wait 0.02");
+        Assert.True(Find("Environment0").activeSelf);
     }
 
     [Fact]
@@ -137,6 +142,7 @@ public class BattleTests : Play
         Battle();
         NavigatorInstance nav = Find("GuardNavigator").GetComponent<NavigatorInstance>();
         nav.SetDestination(new Vector3(0, 0, 1));
+        Find("Guard").transform.position = new Vector3(5, 0, 0);
         Assert.Equal(1, nav.GetDirection().z, 3);
         Do("wait 1");
         Assert.Equal(1, nav.transform.position.z, 3);
@@ -145,16 +151,19 @@ public class BattleTests : Play
     }
 
     [Fact]
-    public void J23_CivilianWalksTowardARandomWaypoint()
+    public void J23_CivilianWalksTowardARandomWaypointAndPicksANewOneThere()
     {
         Battle();
         SkinnedMeshMovements walker = Find("Civilian").GetComponent<SkinnedMeshMovements>();
         Vector3 from = walker.transform.position;
-        Do("wait 1");
+        Do("wait 0.5");
         Vector3 step = walker.transform.position - from;
-        Assert.Equal(3, step.magnitude, 1);
+        Assert.Equal(1.5, step.magnitude, 1);
         Assert.Contains(walker.waypoints, w => (Vector3.Normalize(w.position - from) - step.normalized).magnitude < 0.01f);
         Assert.Equal(Quaternion.LookRotation(step).y, walker.transform.rotation.y, 3);
+        foreach (Transform w in walker.waypoints) w.position = walker.transform.position + new Vector3(0, 0, 0.5f);
+        Do("wait 0.02");
+        Assert.Equal(1, walker.GetComponent<Rigidbody>().velocity.magnitude, 3);
     }
 
     [Fact]
@@ -187,7 +196,7 @@ public class BattleTests : Play
         File.WriteAllLines(manifest, new[] { "<meta-data android:name=\"Package_Name\" android:value=\"old\"/>",
             "<meta-data android:name=\"UMENG_APPKEY\" android:value=\"old\"/>", "<activity android:screenOrientation=\"portrait\">" });
         File.WriteAllLines(settings, new[] { "  companyName: OldCo", "  productName: Old", "  applicationIdentifier:",
-            "    Android: com.old.game", "    iPhone: com.old.ios", "  bundleVersion: 0.9", "  AndroidBundleVersionCode: 7" });
+            "    Android: com.old.game", "    iPhone: com.old.ios", "  scriptingBackend:", "    Android: 1", "  bundleVersion: 0.9", "  AndroidBundleVersionCode: 7" });
         Environment.CurrentDirectory = dir;
         try
         {
@@ -200,6 +209,6 @@ public class BattleTests : Play
         Assert.Equal(new[] { "<meta-data android:name=\"Package_Name\" android:value=\"com.new.game\"/>",
             "<meta-data android:name=\"UMENG_APPKEY\" android:value=\"KEY1\"/>", "<activity android:screenOrientation=\"landscape\">" }, File.ReadAllLines(manifest));
         Assert.Equal(new[] { "  companyName: NewCo", "  productName: New", "  applicationIdentifier:",
-            "    Android: com.new.game", "    iPhone: com.old.ios", "  bundleVersion: 1.0", "  AndroidBundleVersionCode: 1" }, File.ReadAllLines(settings));
+            "    Android: com.new.game", "    iPhone: com.old.ios", "  scriptingBackend:", "    Android: 1", "  bundleVersion: 1.0", "  AndroidBundleVersionCode: 1" }, File.ReadAllLines(settings));
     }
 }

@@ -25,16 +25,31 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J10_LanguageManagerSwapsImagesButtonSpritesAndFonts()
+    public void J10_LanguageManagerSwapsImagesButtonSpritesAndFontsOffEnglish()
     {
+        Set("LANGUAGE_TYPE", "1");
         Start();
         LanguageManager lm = LanguageManager._instance;
-        Assert.Equal(2, LanguageManager.getLanguageType());
-        Assert.Equal("Level ", LanguageManager.getLanguageText("Level "));
-        Sprite title = Find("Title").GetComponent<Image>().sprite;
-        Assert.Equal(4, title.textureRect.width);
         Assert.Same(lm.ht["btn_play_2_1"], Find("Play").GetComponent<Button>().spriteState.pressedSprite);
         Assert.Same(lm.font, Find("Coins").GetComponent<Text>().font);
+        GameObject part = new GameObject("Part");
+        Image play = Image("btn_play", part), title = Image("title", part);
+        lm.changeTextPart(part);
+        Assert.Equal(2, play.sprite.textureRect.width);
+        Assert.Equal(4, title.sprite.textureRect.width);
+        lm.languagType = 0;
+        Assert.Equal(2, LanguageManager.getLanguageType());
+        title = Image("title", part);
+        lm.changeTextPart(part);
+        Assert.Equal(0, title.sprite.textureRect.width);
+    }
+
+    static Image Image(string sprite, GameObject parent)
+    {
+        Image image = new GameObject(sprite).AddComponent<Image>();
+        image.transform.SetParent(parent.transform);
+        image.sprite = new Sprite(sprite);
+        return image;
     }
 
     [Fact]

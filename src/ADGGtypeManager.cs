@@ -37,15 +37,15 @@ public class ADGGtypeManager : MonoBehaviour
         if (ggtype == 1){
             // Minimum seconds between interstitials per mode: 60 basic, 30 and 1 for the other
             // modes; any other type keeps 0, so no wait.
-            insertTimeLimit = (int)60;
+            insertTimeLimit = 60;
         }
         else if(ggtype == 2)
         {
-            insertTimeLimit = (int)30;
+            insertTimeLimit = 30;
         }
         else if (ggtype == 3)
         {
-            insertTimeLimit = (int)1;
+            insertTimeLimit = 1;
         }
 
         showBanner();
@@ -120,7 +120,6 @@ public class ADGGtypeManager : MonoBehaviour
         print("==showVideo==");
         action = action1;
         ADManager._instance.showVideo(action);
-        return;
     }
     public void exitGame()
     {

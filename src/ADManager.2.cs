@@ -45,16 +45,16 @@ public class ADManager : MonoBehaviour
         ggtype = getGGType();
         if (ggtype == 1)
         {
-            insertTimeLimit = (int)60;
+            insertTimeLimit = 60;
         }
         else if (ggtype == 2)
         {
             // Here mode 2 waits 20 seconds, not the 30 used by ADGGtypeManager.
-            insertTimeLimit = (int)20;
+            insertTimeLimit = 20;
         }
         else if (ggtype == 3)
         {
-            insertTimeLimit = (int)1;
+            insertTimeLimit = 1;
         }
         showBanner();
         if (hasMore)
@@ -131,7 +131,7 @@ public class ADManager : MonoBehaviour
             return;
         }
         // Example: with mode 2 the next interstitial is refused for the next 20 seconds.
-        insertTimeCount = (int)insertTimeLimit;
+        insertTimeCount = insertTimeLimit;
         print("==showInsert==");
         AndroidJavaClass jc = new AndroidJavaClass(calssl);
         jc.CallStatic("showInsert");

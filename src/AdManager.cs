@@ -146,8 +146,7 @@ public class AdManager : MonoBehaviour {
         // the error value 2 from here.
         ADManager._instance.showVideo(delegate
         {
-            ShowResult result = new ShowResult();
-            UnityShowResult(result);
+            UnityShowResult(new ShowResult());
         });
 
     }

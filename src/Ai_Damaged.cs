@@ -38,7 +38,7 @@ public class Ai_Damaged : MonoBehaviour {
 						// The template is also switched on before being copied.
 						Dead_Dear.SetActive(true);
 
-                        Instantiate(Dead_Dear,new Vector3(gameObject.transform.position.x,gameObject.transform.position.y,gameObject.transform.position.z), Quaternion.identity);
+                        Instantiate(Dead_Dear,transform.position, Quaternion.identity);
 
 
 

@@ -66,10 +66,9 @@ public class AndroidMainfestScript : MonoBehaviour
     public void ReplaceValue(string fpath, string bjStr, string bfStr, string afStr, string rpconent)
     {
         print(rpconent);
-        string filePath = fpath;
-        if (File.Exists(filePath))
+        if (File.Exists(fpath))
         {
-            string[] lines = File.ReadAllLines(filePath);
+            string[] lines = File.ReadAllLines(fpath);
             for (int i = 0; i < lines.Length; i++)
             {
                 // 如果包含
@@ -80,7 +79,7 @@ public class AndroidMainfestScript : MonoBehaviour
                 }
             }
 
-            File.WriteAllLines(filePath, lines);
+            File.WriteAllLines(fpath, lines);
         }
     }
     /// <summary>
@@ -90,11 +89,10 @@ public class AndroidMainfestScript : MonoBehaviour
     public void ReplaceValue1(string fpath, string bjStr, string fgf, string rpconent)
     {
         print(rpconent);
-        string filePath = fpath;
         string last = "";
-        if (File.Exists(filePath))
+        if (File.Exists(fpath))
         {
-            string[] lines = File.ReadAllLines(filePath);
+            string[] lines = File.ReadAllLines(fpath);
             for (int i = 0; i < lines.Length; i++)
             {
                 // 如果包含
@@ -120,7 +118,7 @@ public class AndroidMainfestScript : MonoBehaviour
                 last = lines[i];
             }
 
-            File.WriteAllLines(filePath, lines);
+            File.WriteAllLines(fpath, lines);
         }
     }
 
@@ -144,12 +142,9 @@ public class AndroidMainfestScript : MonoBehaviour
         String after = bodyAndAfter.Substring(index2 + bfStr.Length, bodyAndAfter.Length - (index2 + bfStr.Length));
         // 切割else部分的字符串
         int index3 = after.IndexOf(afStr);
-        // 【------】
-        String mid = after.Substring(0, index3);
         // 【   />】
-        mid = rpconent;
         // If either marker is missing IndexOf gives -1 and Substring throws.
         after = after.Substring(index3, after.Length - index3);
-        return before + body + mid + after;
+        return before + body + rpconent + after;
     }
 }

@@ -19,7 +19,7 @@ public class ItemTransalte : MonoBehaviour {
 			{
 				thetext.font=LanguageManager._instance.font;
 			}
-			gameObject.GetComponent<Text>().text=transstr;
+			thetext.text=transstr;
 		}
 		
 		if(gameObject.GetComponent<Image>() != null && trancsprite != null)

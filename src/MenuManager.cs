@@ -479,7 +479,7 @@ public class MenuManager : MonoBehaviour
     {
 
         // The spec bars show position in the list, e.g. hero 2 of 4 gives 0.75, not real stats.
-        float value = (float)(Gunindex + 1) / (float)(Guns.Length);
+        float value = (float)(Gunindex + 1) / Guns.Length;
 
         print("index : " + Gunindex + " guns " + Guns.Length + " valu " + value);
 

@@ -23,9 +23,9 @@ public class ADGGType : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        Invoke("iv",0.01f);
+        Invoke("hideIfNoAds",0.01f);
     }
-    void iv()
+    void hideIfNoAds()
     {
         if (ADManager._instance.ggtype == 0)
         {

@@ -14,8 +14,8 @@ public class ADManager : MonoBehaviour
     public string calssl = "com.game.common.UnityMainActivity";
     public int ggtype;//0不展示，1基础，2合规不带主背景，3合规带主背景
     public int startAdtime;
-    float bannertimejg = 15;
-    float inserttime = 60;
+    float bannerTimeLimit = 15;
+    float autoInsertTimeLimit = 60;
     float insertTimeCount = 0;
     int insertTimeLimit = 0;
     public bool isGuoNei;
@@ -90,11 +90,11 @@ public class ADManager : MonoBehaviour
         {
             insertTimeCount -= Time.deltaTime;
         }
-        bjgcount += Time.deltaTime;
+        bannerTimeCount += Time.deltaTime;
         // The banner request is repeated every 15 seconds, even after it was hidden.
-        if (bjgcount >= bannertimejg)
+        if (bannerTimeCount >= bannerTimeLimit)
         {
-            bjgcount = 0;
+            bannerTimeCount = 0;
             showBanner();
         }
         //自用插屏刷新
@@ -102,17 +102,17 @@ public class ADManager : MonoBehaviour
         {
             // Outside the domestic build an interstitial is attempted every 60 seconds, still
             // subject to the countdown and no-ads checks.
-            insertcount += Time.deltaTime;
-            if (insertcount >= inserttime)
+            autoInsertTimeCount += Time.deltaTime;
+            if (autoInsertTimeCount >= autoInsertTimeLimit)
             {
-                insertcount = 0;
+                autoInsertTimeCount = 0;
                 showInsert();
             }
         }
 
     }
-    float bjgcount;
-    float insertcount;
+    float bannerTimeCount;
+    float autoInsertTimeCount;
     public void showInsert()
     {
         // A stored pay_noad value of 1 turns off banners and interstitials; videos still reward.
@@ -221,22 +221,22 @@ public class ADManager : MonoBehaviour
 
     public int getGGType()
     {
-        int someNumber = 0;
+        int type = 0;
         using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                someNumber = jo.Call<int>("getGGtype");
+                type = jo.Call<int>("getGGtype");
             }
         }
         // Non-domestic builds always use mode 3 whatever the activity returned, but the native
         // call is still made first.
         if (!isGuoNei)
         {
-            someNumber = 3;
+            type = 3;
         }
-        print("==ggtype=="+ someNumber);
-        return someNumber;
+        print("==ggtype=="+ type);
+        return type;
     }
 
     public void androidToast(string str)
@@ -248,7 +248,7 @@ public class ADManager : MonoBehaviour
     public void onVideoComplete()
     {
         // A completed video resets the failure streak.
-        lianxfailedtime = 0;
+        failedInARow = 0;
         print("==onVideoComplete==");
         // A delegate set by showVideo(Action) takes priority over the callback object.
         if (action != null)
@@ -260,13 +260,13 @@ public class ADManager : MonoBehaviour
             adcallback.onVideoComplete(ADIndex);
         }
     }
-    int lianxfailedtime;
+    int failedInARow;
     public void onVideoFailed()
     {
-        lianxfailedtime++;
+        failedInARow++;
         // Every third consecutive failure grants the delegate reward anyway; e.g. fails 1 and 2
         // are reported, fail 3 calls action.
-        if(lianxfailedtime % 3 == 0 && action != null){
+        if(failedInARow % 3 == 0 && action != null){
 
             action();
             return;

@@ -41,14 +41,14 @@ public class AndroidMainfestScript : MonoBehaviour
         }
     }
 
-    public void init_pkg_value1(string gamename,string company,string pacakagename)
+    public void init_pkg_value1(string gamename,string company,string packageName)
     {
         // Edits ProjectSettings.asset text; version name is forced to 1.0 and version code to 1.
         ReplaceValue1(this.fpath1, "companyName", ": ", company);
         ReplaceValue1(this.fpath1, "productName", ": ", gamename);
         // The leading spaces pick the indented Android entry so that only nested per-platform
         // lines match.
-        ReplaceValue1(this.fpath1, "    Android:", ": ", pacakagename);
+        ReplaceValue1(this.fpath1, "    Android:", ": ", packageName);
 
 
         ReplaceValue1(this.fpath1, "bundleVersion", ": ", "1.0");
@@ -63,19 +63,19 @@ public class AndroidMainfestScript : MonoBehaviour
     /// <summary>
     /// Each matched line is rewritten through replace(); a missing file leaves nothing changed.
     /// </summary>
-    public void ReplaceValue(string fpath, string bjStr, string bfStr, string afStr, string rpconent)
+    public void ReplaceValue(string fpath, string key, string startMark, string endMark, string newValue)
     {
-        print(rpconent);
+        print(newValue);
         if (File.Exists(fpath))
         {
             string[] lines = File.ReadAllLines(fpath);
             for (int i = 0; i < lines.Length; i++)
             {
                 // 如果包含
-                if (lines[i].Contains(bjStr))
+                if (lines[i].Contains(key))
                 {
                     // 替换源码中查询到的字符串
-                    lines[i] = replace(lines[i], bjStr, bfStr, afStr, rpconent);
+                    lines[i] = replace(lines[i], key, startMark, endMark, newValue);
                 }
             }
 
@@ -86,9 +86,9 @@ public class AndroidMainfestScript : MonoBehaviour
     /// Replaces the text after the separator on every matching line; the line needs the separator
     /// or sArray[1] throws.
     /// </summary>
-    public void ReplaceValue1(string fpath, string bjStr, string fgf, string rpconent)
+    public void ReplaceValue1(string fpath, string key, string separator, string newValue)
     {
-        print(rpconent);
+        print(newValue);
         string last = "";
         if (File.Exists(fpath))
         {
@@ -96,23 +96,23 @@ public class AndroidMainfestScript : MonoBehaviour
             for (int i = 0; i < lines.Length; i++)
             {
                 // 如果包含
-                if (lines[i].Contains(bjStr))
+                if (lines[i].Contains(key))
                 {
-                    string[] sArray = Regex.Split(lines[i], fgf, RegexOptions.IgnoreCase);
+                    string[] sArray = Regex.Split(lines[i], separator, RegexOptions.IgnoreCase);
                     if (sArray[0].Equals("    Android"))
                     {
                         // Only the entry under applicationIdentifier is the package name; other
                         // per-platform Android entries keep their value.
                         if (last.Contains("applicationIdentifier"))
                         {
-                            lines[i] = lines[i].Replace(sArray[1], rpconent);
+                            lines[i] = lines[i].Replace(sArray[1], newValue);
                         }
                     }
                     else
                     {
                         // String.Replace swaps every occurrence of the old value in that line, not
                         // just the one after the separator.
-                        lines[i] = lines[i].Replace(sArray[1], rpconent);
+                        lines[i] = lines[i].Replace(sArray[1], newValue);
                     }
                 }
                 last = lines[i];
@@ -123,28 +123,28 @@ public class AndroidMainfestScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps text up to the opening marker found after bjStr, puts rpconent in place of the old
+    /// Keeps text up to the opening marker found after key, puts newValue in place of the old
     /// value and keeps the rest from the closing marker on.
     /// </summary>
-    public string replace(String totalStr, String bjStr, String bfStr, String afStr, String rpconent)
+    public string replace(String totalStr, String key, String startMark, String endMark, String newValue)
     {
         // 切割字符串
-        int index = totalStr.IndexOf(bjStr);
+        int index = totalStr.IndexOf(key);
         // 【0---.......】
         String before = totalStr.Substring(0, index);
         // 【.......------------------】
         String bodyAndAfter = totalStr.Substring(index, totalStr.Length - index);
         // 切割后边部分字符串
-        int index2 = bodyAndAfter.IndexOf(bfStr);
+        int index2 = bodyAndAfter.IndexOf(startMark);
         // 【android:value="】
-        String body = bodyAndAfter.Substring(0, index2 + bfStr.Length);
+        String body = bodyAndAfter.Substring(0, index2 + startMark.Length);
         // 【------------------"   />】
-        String after = bodyAndAfter.Substring(index2 + bfStr.Length, bodyAndAfter.Length - (index2 + bfStr.Length));
+        String after = bodyAndAfter.Substring(index2 + startMark.Length, bodyAndAfter.Length - (index2 + startMark.Length));
         // 切割else部分的字符串
-        int index3 = after.IndexOf(afStr);
+        int index3 = after.IndexOf(endMark);
         // 【   />】
         // If either marker is missing IndexOf gives -1 and Substring throws.
         after = after.Substring(index3, after.Length - index3);
-        return before + body + rpconent + after;
+        return before + body + newValue + after;
     }
 }

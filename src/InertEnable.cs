@@ -12,16 +12,16 @@ public class InertEnable : MonoBehaviour
         intime++;
         if (isdelay)
         {
-            Invoke("iv",0.01f);
+            Invoke("tryShowInsert",0.01f);
         }
         else
         {
-            iv();
+            tryShowInsert();
         }
 
     }
 
-    void iv()
+    void tryShowInsert()
     {
         print(gameObject.name+"==onenable"+intime);
         // Interstitials start only after more than startAdtime enables in total, and still pass

@@ -155,13 +155,13 @@ public class PayManager : MonoBehaviour
             noadtip.SetActive(false);
 
             PlayerPrefs.SetInt("pay_noad", 1);
-            psuc();
+            hideBoundObjects();
            
         }
         print("==orderSuccess=id=" + id);
     }
     
-     private void psuc()
+     private void hideBoundObjects()
     {
         foreach (KeyValuePair<GameObject, int> keyvalue in noad_bind_object)
         {
@@ -177,7 +177,7 @@ public class PayManager : MonoBehaviour
         
         if (int.Parse(id) == 0)
         {
-            psuc();
+            hideBoundObjects();
         }
     }
 

@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class loadingEnable : MonoBehaviour {
     private void Start() {
-        Invoke("dispear", 2);
+        Invoke("disappear", 2);
     }
-    void dispear() {
+    void disappear() {
         gameObject.SetActive(false);
     }
 }

@@ -11,11 +11,11 @@ public class splash : MonoBehaviour {
 
 	void Start () {
 
-        Invoke("dispear",2f);
+        Invoke("disappear",2f);
 
 	}
 
-    void dispear()
+    void disappear()
 
     {
 

@@ -14,7 +14,7 @@ public class AdTests : Play
     }
 
     [Fact]
-    public void J1_StartUpReadsTheModeShowsMoreAndTheLogoForAWhile()
+    public void StartUpReadsTheModeShowsMoreAndTheLogoForAWhile()
     {
         Set("GG_TYPE", "2");
         Start();
@@ -44,7 +44,7 @@ public class AdTests : Play
     }
 
     [Fact]
-    public void J2_InterstitialWaitsOutTheIntervalAndTheBannerIsAskedForEvery15s()
+    public void InterstitialWaitsOutTheIntervalAndTheBannerIsAskedForEvery15s()
     {
         Set("GG_TYPE", "2");
         Start();
@@ -92,7 +92,7 @@ public class AdTests : Play
     }
 
     [Fact]
-    public void J3_VideoAnswersReachTheDelegateFirstElseTheCallback()
+    public void VideoAnswersReachTheDelegateFirstElseTheCallback()
     {
         Start();
         var callback = new Callback();
@@ -121,7 +121,7 @@ public class AdTests : Play
     }
 
     [Fact]
-    public void J4_ActivityCallsPrivacyMoreToastAndExitAfterAnInterstitial()
+    public void ActivityCallsPrivacyMoreToastAndExitAfterAnInterstitial()
     {
         Start();
         ADManager._instance.androidToast("hi");
@@ -134,7 +134,7 @@ public class AdTests : Play
     }
 
     [Fact]
-    public void J5_ADGGtypeManagerCopiesTheModeShowsOneBy30sInMode4AndPassesVideosOn()
+    public void ADGGtypeManagerCopiesTheModeShowsOneBy30sInMode4AndPassesVideosOn()
     {
         Set("GG_TYPE", "4");
         Start();
@@ -168,7 +168,7 @@ public class AdTests : Play
     }
 
     [Fact]
-    public void J6_AdManagerRewardedVideoSetsTheRewardFlag()
+    public void AdManagerRewardedVideoSetsTheRewardFlag()
     {
         Start();
         AdManager._Instance.ShowUnityRewardedvideo();
@@ -178,7 +178,7 @@ public class AdTests : Play
     }
 
     [Fact]
-    public void J7_AdBoundComponents()
+    public void AdBoundComponents()
     {
         Start();
         Do("wait 0.1");
@@ -196,7 +196,7 @@ public class AdTests : Play
     }
 
     [Fact]
-    public void J8_ManagerSampleCallsEveryKindOfAd()
+    public void ManagerSampleCallsEveryKindOfAd()
     {
         Start();
         new GameObject("Sample").AddComponent<Manager>();

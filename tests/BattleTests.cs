@@ -8,7 +8,7 @@ using Xunit;
 public class BattleTests : Play
 {
     [Fact]
-    public void J18_BattleStartPicksAnotherEnvironmentSizesSpawnersAndWaitsForStart()
+    public void BattleStartPicksAnotherEnvironmentSizesSpawnersAndWaitsForStart()
     {
         PlayerPrefs.SetInt("weapon", 2);
         PlayerPrefs.SetInt("Level", 4);
@@ -52,7 +52,7 @@ public class BattleTests : Play
     }
 
     [Fact]
-    public void J19_KillsCountAndTheWinPaysOnceAfter3s()
+    public void KillsCountAndTheWinPaysOnceAfter3s()
     {
         PlayerPrefs.SetInt("Level", 1);
         GameController gc = Battle();
@@ -78,7 +78,7 @@ public class BattleTests : Play
     }
 
     [Fact]
-    public void J20_ALossOffersARevivalThatKeepsTheKills()
+    public void ALossOffersARevivalThatKeepsTheKills()
     {
         PlayerPrefs.SetInt("Level", 2);
         GameController gc = Battle();
@@ -117,7 +117,7 @@ public class BattleTests : Play
     }
 
     [Fact]
-    public void J21_PauseResumeRestartAndMainMenu()
+    public void PauseResumeRestartAndMainMenu()
     {
         GameController gc = Battle();
         Do("button Pause");
@@ -137,7 +137,7 @@ public class BattleTests : Play
     }
 
     [Fact]
-    public void J22_NavigatorMovesToItsDestinationAndGoesWithItsOwner()
+    public void NavigatorMovesToItsDestinationAndGoesWithItsOwner()
     {
         Battle();
         NavigatorInstance nav = Find("GuardNavigator").GetComponent<NavigatorInstance>();
@@ -151,7 +151,7 @@ public class BattleTests : Play
     }
 
     [Fact]
-    public void J23_CivilianWalksTowardARandomWaypointAndPicksANewOneThere()
+    public void CivilianWalksTowardARandomWaypointAndPicksANewOneThere()
     {
         Battle();
         SkinnedMeshMovements walker = Find("Civilian").GetComponent<SkinnedMeshMovements>();
@@ -167,7 +167,7 @@ public class BattleTests : Play
     }
 
     [Fact]
-    public void J24_ListedMeshesLeaveTheCombinedMesh()
+    public void ListedMeshesLeaveTheCombinedMesh()
     {
         PlayerPrefs.SetInt("PreviousEnvironment", 1);
         Battle();
@@ -175,7 +175,7 @@ public class BattleTests : Play
     }
 
     [Fact]
-    public void J25_SplashAndTheChineseLoadingScreenHideAfter2s()
+    public void SplashAndTheChineseLoadingScreenHideAfter2s()
     {
         Set("LANGUAGE_TYPE", "1");
         Start();
@@ -187,7 +187,7 @@ public class BattleTests : Play
     }
 
     [Fact]
-    public void J26_ManifestToolWritesThePackageKeyOrientationAndProjectSettings()
+    public void ManifestToolWritesThePackageKeyOrientationAndProjectSettings()
     {
         string dir = Directory.CreateTempSubdirectory().FullName, before = Environment.CurrentDirectory;
         Directory.CreateDirectory(Path.Combine(dir, "Assets/Plugins/Android"));

@@ -5,7 +5,7 @@ using Xunit;
 public class MenuTests : Play
 {
     [Fact]
-    public void J9_RemoveAdsStaysUnpaidUntilTheActivityConfirmsAPayment()
+    public void RemoveAdsStaysUnpaidUntilTheActivityConfirmsAPayment()
     {
         Start();
         PayManager pay = PayManager._instance;
@@ -25,7 +25,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J10_LanguageManagerSwapsImagesButtonSpritesAndFontsOffEnglish()
+    public void LanguageManagerSwapsImagesButtonSpritesAndFontsOffEnglish()
     {
         Set("LANGUAGE_TYPE", "1");
         Start();
@@ -67,7 +67,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J11_TranslationComponentsInChinese()
+    public void TranslationComponentsInChinese()
     {
         Set("LANGUAGE_TYPE", "1");
         Start();
@@ -81,7 +81,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J12_MenuStartShowsSavedCoinsKillsSoundAndLevels()
+    public void MenuStartShowsSavedCoinsKillsSoundAndLevels()
     {
         PlayerPrefs.SetInt("Coins", 700);
         PlayerPrefs.SetInt("TotalKills", 9);
@@ -100,7 +100,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J13_BuyingAndSelectingAHero()
+    public void BuyingAndSelectingAHero()
     {
         PlayerPrefs.SetInt("Coins", 400);
         Start();
@@ -134,7 +134,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J14_SettingsHideTheHeroesAndToggleSoundAndMusic()
+    public void SettingsHideTheHeroesAndToggleSoundAndMusic()
     {
         Start();
         Do("click Play", "click Setting");
@@ -149,7 +149,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J15_VideoRewardsGiveCoinsALevelOrAmmo()
+    public void VideoRewardsGiveCoinsALevelOrAmmo()
     {
         Start();
         Do("click Video500", "wait 0.1", "click SkipLevel", "wait 0.1", "click Play", "click VideoAmmo", "wait 0.1");
@@ -162,7 +162,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J16_ALevelButtonShowsLoadingAndLoadsTheBattleAfter1s()
+    public void ALevelButtonShowsLoadingAndLoadsTheBattleAfter1s()
     {
         Start();
         Do("click Play", "click Playweapon", "click Level2");
@@ -175,7 +175,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J17_PrivacyExitDialogEscapeAndStorePages()
+    public void PrivacyExitDialogEscapeAndStorePages()
     {
         Start();
         Do("click Privacy", "click Agree");

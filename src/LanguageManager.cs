@@ -161,8 +161,7 @@ public class LanguageManager : MonoBehaviour
 			}
 			else if(ts[i].GetComponent<Image>())
 			{
-				Image mImage=ts[i].GetComponent<Image>();
-				changeEnglishImage(mImage);
+				changeEnglishImage(ts[i].GetComponent<Image>());
 			}
 			else if(ts[i].GetComponent<Button>() != null && ts[i].GetComponent<Button>().transition == Selectable.Transition.SpriteSwap)
 			{
